@@ -30,7 +30,7 @@ namespace WelleRix.Classlar
                 // File names join video_adi and the height, e.g. "clip" at 720 gives
                 // "clip_720.Mp4", so two qualities of one video get different names inside the
                 // same work folder.
-                youtube.Videos.Streams.DownloadAsync(info, dizin + "\\" + video_ayar.video_adi + "_" + info.Resolution.Height.ToString() + ".Mp4").ContinueWith((islem) =>
+                youtube.Videos.Streams.DownloadAsync(info, dizin + "\\" + video_ayar.video_adi + "_" + info.VideoResolution.Height.ToString() + ".Mp4").AsTask().ContinueWith((islem) =>
                 {
                     // Last() throws on an empty sesler list, and that happens before any audio
                     // download starts.
@@ -38,7 +38,7 @@ namespace WelleRix.Classlar
 
                     // The empty continuation runs whether or not the audio download failed, so a
                     // failed download is only noticed when FFmpeg cannot read the file.
-                    youtube.Videos.Streams.DownloadAsync(ses, dizin + "\\" + video_ayar.video_adi + "_" + info.Resolution.Height.ToString() + ".WebM").ContinueWith((islem2) =>
+                    youtube.Videos.Streams.DownloadAsync(ses, dizin + "\\" + video_ayar.video_adi + "_" + info.VideoResolution.Height.ToString() + ".WebM").AsTask().ContinueWith((islem2) =>
                     {
                         
                     }).ContinueWith((islem3) =>
@@ -49,8 +49,8 @@ namespace WelleRix.Classlar
                             // The WebM audio is turned into MP3 first because ses_ekle takes that
                             // MP3 as its audio input; the second call overwrites isleme, so only
                             // the merge result decides success.
-                            isleme = ses_cikart(dizin + "\\" + video_ayar.video_adi + "_" + info.Resolution.Height.ToString() + ".WebM", dizin + "\\" + video_ayar.video_adi + "_" + info.Resolution.Height.ToString() + ".mp3");
-                            isleme = ses_ekle(dizin + "\\" + video_ayar.video_adi + "_" + info.Resolution.Height.ToString() + ".Mp4", dizin + "\\" + video_ayar.video_adi + "_" + info.Resolution.Height.ToString() + ".mp3", dizin + "\\" + video_ayar.video_adi + "_" + info.Resolution.Height.ToString() + "_islenmis.Mp4");
+                            isleme = ses_cikart(dizin + "\\" + video_ayar.video_adi + "_" + info.VideoResolution.Height.ToString() + ".WebM", dizin + "\\" + video_ayar.video_adi + "_" + info.VideoResolution.Height.ToString() + ".mp3");
+                            isleme = ses_ekle(dizin + "\\" + video_ayar.video_adi + "_" + info.VideoResolution.Height.ToString() + ".Mp4", dizin + "\\" + video_ayar.video_adi + "_" + info.VideoResolution.Height.ToString() + ".mp3", dizin + "\\" + video_ayar.video_adi + "_" + info.VideoResolution.Height.ToString() + "_islenmis.Mp4");
                         }
                         catch
                         {
@@ -61,11 +61,11 @@ namespace WelleRix.Classlar
                         {
                             // Deletes an existing file of the same name first, because File.Move
                             // throws when the destination already exists.
-                            if (File.Exists(Ayarlar.videoKonum + "\\" + video_ayar.video_adi + "_" + info.Resolution.Height.ToString() + ".Mp4"))
+                            if (File.Exists(Ayarlar.videoKonum + "\\" + video_ayar.video_adi + "_" + info.VideoResolution.Height.ToString() + ".Mp4"))
                             {
-                                File.Delete(Ayarlar.videoKonum + "\\" + video_ayar.video_adi + "_" + info.Resolution.Height.ToString() + ".Mp4");
+                                File.Delete(Ayarlar.videoKonum + "\\" + video_ayar.video_adi + "_" + info.VideoResolution.Height.ToString() + ".Mp4");
                             }
-                            File.Move(dizin + "\\" + video_ayar.video_adi + "_" + info.Resolution.Height.ToString() + "_islenmis.Mp4", Ayarlar.videoKonum + "\\" + video_ayar.video_adi + "_" + info.Resolution.Height.ToString() + ".Mp4");
+                            File.Move(dizin + "\\" + video_ayar.video_adi + "_" + info.VideoResolution.Height.ToString() + "_islenmis.Mp4", Ayarlar.videoKonum + "\\" + video_ayar.video_adi + "_" + info.VideoResolution.Height.ToString() + ".Mp4");
                         }
                         else
                         {
@@ -94,7 +94,7 @@ namespace WelleRix.Classlar
                 var ses = video_ayar.sesler.Last();
                 youtube.Videos.Streams
                 .DownloadAsync(ses, dizin + "\\"   + video_ayar.video_adi + ".WebM")
-                .ContinueWith((islem) =>
+                .AsTask().ContinueWith((islem) =>
                 {
                     bool isleme;
                     try

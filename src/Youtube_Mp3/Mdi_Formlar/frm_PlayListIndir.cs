@@ -1,6 +1,4 @@
 using DevExpress.Utils.Svg;
-using DevExpress.XtraBars;
-using DevExpress.XtraBars.Navigation;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
