@@ -11,8 +11,9 @@ using System.Windows.Forms;
 namespace WelleRix.Classlar
 {
     /// <summary>
-    /// Runs each download on a background task, joins the result with FFmpeg in a per-video work
-    /// folder under Ayarlar.islemKonum, then moves it to the video or music folder.
+    /// Runs each download on a background task, joins the result with FFmpeg in a work folder
+    /// under Ayarlar.islemKonum named by menu_adi, which no other running download has, then moves
+    /// it to the video or music folder.
     /// </summary>
     public class IndirmeIslemleri
     {
@@ -24,12 +25,12 @@ namespace WelleRix.Classlar
         {
             var indir = Task.Factory.StartNew(() =>
             {
-                string dizin = Ayarlar.islemKonum + "\\" + video_ayar.video_id;
+                string dizin = Ayarlar.islemKonum + "\\" + menu_adi;
                 Directory.CreateDirectory(dizin);
                 var youtube = new YoutubeClient();
                 // File names join video_adi and the height, e.g. "clip" at 720 gives
-                // "clip_720.Mp4", so two qualities of one video get different names inside the
-                // same work folder.
+                // "clip_720.Mp4", so two qualities of one video get different names in the
+                // video folder.
                 youtube.Videos.Streams.DownloadAsync(info, dizin + "\\" + video_ayar.video_adi + "_" + info.VideoResolution.Height.ToString() + ".Mp4").AsTask().ContinueWith((islem) =>
                 {
                     // Last() throws on an empty sesler list, and that happens before any audio
@@ -88,7 +89,7 @@ namespace WelleRix.Classlar
         {
             var indir = Task.Factory.StartNew(() =>
             {
-                string dizin = Ayarlar.islemKonum + "\\" + video_ayar.video_id;
+                string dizin = Ayarlar.islemKonum + "\\" + menu_adi;
                 Directory.CreateDirectory(dizin);
                 var youtube = new YoutubeClient();
                 var ses = video_ayar.sesler.Last();
