@@ -7,9 +7,14 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Linq;
 using System.Windows.Forms;
+using WelleRix.Classlar;
+using WelleRix.Modeller;
 using YoutubeExplode;
+using YoutubeExplode.Common;
 using YoutubeExplode.Exceptions;
+using YoutubeExplode.Playlists;
 using YoutubeExplode.Videos;
 using YoutubeExplode.Videos.ClosedCaptions;
 using YoutubeExplode.Videos.Streams;
@@ -37,11 +42,58 @@ namespace Youtube_Mp3.Mdi_Formlar
         }
 
         /// <summary>
-        /// Intentionally empty for now: neither the button nor Enter has any effect until a lookup
-        /// is written here.
+        /// Looks up the playlist in arama_metni and lists one row per video, each with a button
+        /// that downloads that video as MP3.
         /// </summary>
-        private void videolari_getir_Click(object sender, EventArgs e)
+        private async void videolari_getir_Click(object sender, EventArgs e)
         {
+            try
+            {
+                var videolar = await new YoutubeClient().Playlists.GetVideosAsync(arama_metni.Text);
+                scroll_sonuc.Controls.Clear();
+                // Rows docked to the top stack upwards, so the first video is added last.
+                foreach (var video in videolar.Reverse())
+                    scroll_sonuc.Controls.Add(satir_olustur(video));
+            }
+            catch
+            {
+                XtraMessageBox.Show("Oynatma Listesi Getirilirken Bir Sorun İle Karşılaşıldı", "Hata", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+        }
+
+        private PanelControl satir_olustur(PlaylistVideo video)
+        {
+            var satir = new PanelControl { Name = video.Id, Dock = DockStyle.Top, Height = 40 };
+            var indir = new SimpleButton { Text = "MP3 İndir", Dock = DockStyle.Right, Width = 100 };
+            indir.Click += (s, a) => muzik_indir_Click(video, satir.Name);
+            satir.Controls.Add(new LabelControl { Text = video.Title, Dock = DockStyle.Fill });
+            satir.Controls.Add(indir);
+            return satir;
+        }
+
+        /// <summary>
+        /// A name already in MevcutIndırmeler.Aktifler is not started again.
+        /// </summary>
+        private async void muzik_indir_Click(PlaylistVideo video, string menu_adi)
+        {
+            if (MevcutIndırmeler.Aktifler.Contains(menu_adi))
+                return;
+            MevcutIndırmeler.Aktifler.Add(menu_adi);
+            try
+            {
+                var akislar = await new YoutubeClient().Videos.Streams.GetManifestAsync(video.Id);
+                new IndirmeIslemleri().muzik_indir(new VideoAyarlari
+                {
+                    video_id = video.Id,
+                    video_adi = video.Title,
+                    sesler = akislar.GetAudioOnlyStreams().OrderBy(s => s.Bitrate).ToList()
+                }, menu_adi);
+            }
+            catch
+            {
+                MevcutIndırmeler.Aktifler.Remove(menu_adi);
+                XtraMessageBox.Show("İndirme İşlemi Yapılırken Bir Sorun İle Karşılaşıldı", "Hata", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
         }
 
         private void arama_metni_KeyDown(object sender, KeyEventArgs e)
