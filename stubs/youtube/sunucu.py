@@ -22,9 +22,9 @@ def video_dosyasi(video_id, uzanti):
     return bulunan[0] if bulunan else None
 
 
-def kanal(yol):
+def kanal(yol, bicim):
     liste = os.path.basename(os.path.dirname(yol))
-    return {'text': olcu(yol)[0].get('tags', {}).get('artist', liste),
+    return {'text': bicim.get('tags', {}).get('artist', liste),
             'navigationEndpoint': {'browseEndpoint': {'browseId': 'UC' + (liste * 22)[:22]}}}
 
 
@@ -40,7 +40,7 @@ def liste_cevabi(istek):
             'videoId': os.path.basename(yol)[:-4],
             'title': {'simpleText': bicim['tags']['title']},
             'navigationEndpoint': {'watchEndpoint': {'index': sira}},
-            'shortBylineText': {'runs': [kanal(yol)]},
+            'shortBylineText': {'runs': [kanal(yol, bicim)]},
             'lengthText': {'simpleText': '%d:%02d' % (sure // 60, sure % 60)},
             'thumbnail': {'thumbnails': []}}})
     return {'responseContext': {'visitorData': 'ziyaretci'},
@@ -67,7 +67,7 @@ def oynatici_cevabi(istek):
     if not yol:
         return {'playabilityStatus': {'status': 'ERROR', 'reason': 'Video unavailable'}}
     bicim, _ = olcu(yol)
-    yazar = kanal(yol)
+    yazar = kanal(yol, bicim)
     return {'playabilityStatus': {'status': 'OK'},
             'videoDetails': {'videoId': video_id, 'title': bicim['tags']['title'], 'author': yazar['text'],
                              'channelId': yazar['navigationEndpoint']['browseEndpoint']['browseId'],
