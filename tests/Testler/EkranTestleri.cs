@@ -100,8 +100,12 @@ namespace Testler
                     var zamanlayici = new System.Windows.Forms.Timer { Interval = 50, Enabled = true };
                     zamanlayici.Tick += (s, e) =>
                     {
-                        mesaj = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Hata");
-                        mesaj?.Close();
+                        var kutu = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Hata");
+                        if (kutu != null)
+                        {
+                            mesaj = kutu;
+                            kutu.Close();
+                        }
                     };
                     ekran.Controls.Find("arama_metni", true)[0].Text = link;
                     getir.PerformClick();
