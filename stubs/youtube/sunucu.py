@@ -48,8 +48,9 @@ def liste_cevabi(istek):
                 'title': os.path.basename(os.path.dirname(yollar[0])), 'contents': ogeler}}}}}
 
 
-def akis(video_id, uzanti, itag):
-    bicim, akis_bilgisi = olcu(video_dosyasi(video_id, uzanti))
+def akis(video_id, yol, olculer, itag):
+    bicim, akis_bilgisi = olculer
+    uzanti = os.path.splitext(yol)[1]
     tur = 'audio' if akis_bilgisi['codec_type'] == 'audio' else 'video'
     sonuc = {'itag': itag, 'url': 'https://www.youtube.com/videoplayback?id=%s&ext=%s' % (video_id, uzanti[1:]),
              'contentLength': bicim['size'], 'bitrate': int(bicim['bit_rate']),
@@ -66,15 +67,17 @@ def oynatici_cevabi(istek):
     yol = video_dosyasi(video_id, '.mp4')
     if not yol:
         return {'playabilityStatus': {'status': 'ERROR', 'reason': 'Video unavailable'}}
-    bicim, _ = olcu(yol)
+    olculer = olcu(yol)
+    bicim = olculer[0]
     yazar = kanal(yol, bicim)
+    ses = video_dosyasi(video_id, '.webm')
     return {'playabilityStatus': {'status': 'OK'},
             'videoDetails': {'videoId': video_id, 'title': bicim['tags']['title'], 'author': yazar['text'],
                              'channelId': yazar['navigationEndpoint']['browseEndpoint']['browseId'],
                              'lengthSeconds': str(int(float(bicim['duration'])))},
             'microformat': {'playerMicroformatRenderer': {
                 'uploadDate': datetime.date.fromtimestamp(os.path.getmtime(yol)).isoformat()}},
-            'streamingData': {'adaptiveFormats': [akis(video_id, '.mp4', 133), akis(video_id, '.webm', 251)]}}
+            'streamingData': {'adaptiveFormats': [akis(video_id, yol, olculer, 133), akis(video_id, ses, olcu(ses), 251)]}}
 
 
 class Isleyici(BaseHTTPRequestHandler):
