@@ -33,9 +33,9 @@ namespace WelleRix.Classlar
                 // video folder.
                 youtube.Videos.Streams.DownloadAsync(info, dizin + "\\" + video_ayar.video_adi + "_" + info.VideoResolution.Height.ToString() + ".Mp4").AsTask().ContinueWith((islem) =>
                 {
-                    // Last() throws on an empty sesler list, and that happens before any audio
-                    // download starts.
-                    var ses = video_ayar.sesler.Last();
+                    // An empty sesler list gives no stream, so the audio download fails and the
+                    // failure is shown below like any other.
+                    var ses = video_ayar.sesler.LastOrDefault();
 
                     // The empty continuation runs whether or not the audio download failed, so a
                     // failed download is only noticed when FFmpeg cannot read the file.
@@ -60,15 +60,22 @@ namespace WelleRix.Classlar
 
                         if(isleme == true)
                         {
-                            // Deletes an existing file of the same name first, because File.Move
-                            // throws when the destination already exists.
-                            if (File.Exists(Ayarlar.videoKonum + "\\" + video_ayar.video_adi + "_" + info.VideoResolution.Height.ToString() + ".Mp4"))
+                            try
                             {
-                                File.Delete(Ayarlar.videoKonum + "\\" + video_ayar.video_adi + "_" + info.VideoResolution.Height.ToString() + ".Mp4");
+                                // Deletes an existing file of the same name first, because File.Move
+                                // throws when the destination already exists.
+                                if (File.Exists(Ayarlar.videoKonum + "\\" + video_ayar.video_adi + "_" + info.VideoResolution.Height.ToString() + ".Mp4"))
+                                {
+                                    File.Delete(Ayarlar.videoKonum + "\\" + video_ayar.video_adi + "_" + info.VideoResolution.Height.ToString() + ".Mp4");
+                                }
+                                File.Move(dizin + "\\" + video_ayar.video_adi + "_" + info.VideoResolution.Height.ToString() + "_islenmis.Mp4", Ayarlar.videoKonum + "\\" + video_ayar.video_adi + "_" + info.VideoResolution.Height.ToString() + ".Mp4");
                             }
-                            File.Move(dizin + "\\" + video_ayar.video_adi + "_" + info.VideoResolution.Height.ToString() + "_islenmis.Mp4", Ayarlar.videoKonum + "\\" + video_ayar.video_adi + "_" + info.VideoResolution.Height.ToString() + ".Mp4");
+                            catch
+                            {
+                                isleme = false;
+                            }
                         }
-                        else
+                        if(isleme == false)
                         {
                             XtraMessageBox.Show("İndirme İşlemi Yapılırken Bir Sorun İle Karşılaşıldı", "Hata", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         }
@@ -92,7 +99,7 @@ namespace WelleRix.Classlar
                 string dizin = Ayarlar.islemKonum + "\\" + menu_adi;
                 Directory.CreateDirectory(dizin);
                 var youtube = new YoutubeClient();
-                var ses = video_ayar.sesler.Last();
+                var ses = video_ayar.sesler.LastOrDefault();
                 youtube.Videos.Streams
                 .DownloadAsync(ses, dizin + "\\"   + video_ayar.video_adi + ".WebM")
                 .AsTask().ContinueWith((islem) =>
@@ -108,14 +115,21 @@ namespace WelleRix.Classlar
                     }
                     if(isleme == true)
                     {
-                        // Removed first because File.Move will not overwrite an existing MP3.
-                        if (File.Exists(Ayarlar.mp3Konum + "\\" + video_ayar.video_adi + ".mp3"))
+                        try
                         {
-                            File.Delete(Ayarlar.mp3Konum + "\\" + video_ayar.video_adi + ".mp3");
+                            // Removed first because File.Move will not overwrite an existing MP3.
+                            if (File.Exists(Ayarlar.mp3Konum + "\\" + video_ayar.video_adi + ".mp3"))
+                            {
+                                File.Delete(Ayarlar.mp3Konum + "\\" + video_ayar.video_adi + ".mp3");
+                            }
+                            File.Move(dizin + "\\" + video_ayar.video_adi + ".mp3", Ayarlar.mp3Konum + "\\" + video_ayar.video_adi + ".mp3");
                         }
-                        File.Move(dizin + "\\" + video_ayar.video_adi + ".mp3", Ayarlar.mp3Konum + "\\" + video_ayar.video_adi + ".mp3");
+                        catch
+                        {
+                            isleme = false;
+                        }
                     }
-                    else
+                    if(isleme == false)
                     {
                         XtraMessageBox.Show("İndirme İşlemi Yapılırken Bir Sorun İle Karşılaşıldı", "Hata", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     }
