@@ -19,9 +19,13 @@ namespace WelleRix.Classlar
         {
             try
             {
-                var videokonum = Registry.CurrentUser.CreateSubKey("Quarevan Youtube İndirici").GetValue("videokonum");
-                var mp3konum = Registry.CurrentUser.CreateSubKey("Quarevan Youtube İndirici").GetValue("mp3konum");
-                var islemkonum = Registry.CurrentUser.CreateSubKey("Quarevan Youtube İndirici").GetValue("islemkonum");
+                object videokonum, mp3konum, islemkonum;
+                using (var anahtar = Registry.CurrentUser.CreateSubKey("Quarevan Youtube İndirici"))
+                {
+                    videokonum = anahtar.GetValue("videokonum");
+                    mp3konum = anahtar.GetValue("mp3konum");
+                    islemkonum = anahtar.GetValue("islemkonum");
+                }
 
                 if (islemkonum != null && mp3konum != null && videokonum != null)
                 {
@@ -51,9 +55,12 @@ namespace WelleRix.Classlar
                 Directory.CreateDirectory(Application.StartupPath + "\\Müziklerim");
                 Directory.CreateDirectory(Application.StartupPath + "\\İşlemler");
 
-                Registry.CurrentUser.CreateSubKey("Quarevan Youtube İndirici").SetValue("videokonum", Application.StartupPath + "\\Videolarım");
-                Registry.CurrentUser.CreateSubKey("Quarevan Youtube İndirici").SetValue("mp3konum", Application.StartupPath + "\\Müziklerim");
-                Registry.CurrentUser.CreateSubKey("Quarevan Youtube İndirici").SetValue("islemkonum", Application.StartupPath + "\\İşlemler");
+                using (var anahtar = Registry.CurrentUser.CreateSubKey("Quarevan Youtube İndirici"))
+                {
+                    anahtar.SetValue("videokonum", Application.StartupPath + "\\Videolarım");
+                    anahtar.SetValue("mp3konum", Application.StartupPath + "\\Müziklerim");
+                    anahtar.SetValue("islemkonum", Application.StartupPath + "\\İşlemler");
+                }
 
             ayarGetir();
         }
@@ -68,9 +75,12 @@ namespace WelleRix.Classlar
             Directory.CreateDirectory(muzik);
             Directory.CreateDirectory(islem);
 
-            Registry.CurrentUser.CreateSubKey("Quarevan Youtube İndirici").SetValue("videokonum", video);
-            Registry.CurrentUser.CreateSubKey("Quarevan Youtube İndirici").SetValue("mp3konum", muzik);
-            Registry.CurrentUser.CreateSubKey("Quarevan Youtube İndirici").SetValue("islemkonum", islem);
+            using (var anahtar = Registry.CurrentUser.CreateSubKey("Quarevan Youtube İndirici"))
+            {
+                anahtar.SetValue("videokonum", video);
+                anahtar.SetValue("mp3konum", muzik);
+                anahtar.SetValue("islemkonum", islem);
+            }
 
             // Reloads so Ayarlar matches what was just written.
             ayarGetir();
