@@ -102,10 +102,12 @@ class Isleyici(BaseHTTPRequestHandler):
             if not yol:
                 return self.cevap(b'', 404)
             with open(yol, 'rb') as dosya:
-                veri = dosya.read()
-            if 'range' in sorgu:
-                bas, son = sorgu['range'][0].split('-')
-                veri = veri[int(bas):int(son) + 1]
+                if 'range' in sorgu:
+                    bas, son = map(int, sorgu['range'][0].split('-'))
+                    dosya.seek(bas)
+                    veri = dosya.read(son - bas + 1)
+                else:
+                    veri = dosya.read()
             self.cevap(veri)
         else:
             self.cevap(b'')
