@@ -23,7 +23,7 @@ namespace WelleRix.Classlar
         /// </summary>
         public void video_indir(YoutubeExplode.Videos.Streams.VideoOnlyStreamInfo info,VideoAyarlari video_ayar,string menu_adi)
         {
-            var indir = Task.Factory.StartNew(() =>
+            Task.Factory.StartNew(() =>
             {
                 string dizin = Ayarlar.islemKonum + "\\" + menu_adi;
                 Directory.CreateDirectory(dizin);
@@ -94,7 +94,7 @@ namespace WelleRix.Classlar
         /// </summary>
         public void muzik_indir(VideoAyarlari video_ayar, string menu_adi)
         {
-            var indir = Task.Factory.StartNew(() =>
+            Task.Factory.StartNew(() =>
             {
                 string dizin = Ayarlar.islemKonum + "\\" + menu_adi;
                 Directory.CreateDirectory(dizin);
@@ -142,14 +142,12 @@ namespace WelleRix.Classlar
 
         private Boolean ses_cikart(string kaynak, string hedef)
         {
-            bool sonuc = FFMpeg.ExtractAudio(kaynak, hedef);
-            return sonuc;
+            return FFMpeg.ExtractAudio(kaynak, hedef);
         }
 
         private Boolean ses_ekle(string kaynak_video, string kaynak_ses, string cikti)
         {
-            bool sonuc = FFMpeg.ReplaceAudio(kaynak_video, kaynak_ses, cikti, false);
-            return sonuc;
+            return FFMpeg.ReplaceAudio(kaynak_video, kaynak_ses, cikti, false);
         }
     }
 }
