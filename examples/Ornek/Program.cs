@@ -25,7 +25,6 @@ namespace Ornek
             var akislar = youtube.Videos.Streams.GetManifestAsync(video.Id).AsTask().Result;
             var video_ayar = new VideoAyarlari
             {
-                video_id = video.Id,
                 video_adi = video.Title,
                 sesler = akislar.GetAudioOnlyStreams().OrderBy(s => s.Bitrate).ToList()
             };

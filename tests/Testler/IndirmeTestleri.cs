@@ -19,7 +19,7 @@ namespace Testler
         {
             Yardimci.klasorleri_ayarla();
             var akislar = new YoutubeClient().Videos.Streams.GetManifestAsync("ornekVideo1").AsTask().Result;
-            var video_ayar = new VideoAyarlari { video_id = "ornekVideo1", video_adi = "Güzel Şarkı", sesler = akislar.GetAudioOnlyStreams().ToList() };
+            var video_ayar = new VideoAyarlari { video_adi = "Güzel Şarkı", sesler = akislar.GetAudioOnlyStreams().ToList() };
             MevcutIndırmeler.Aktifler.AddRange(new[] { "video", "muzik" });
 
             var indirme = new IndirmeIslemleri();

@@ -8,7 +8,6 @@ namespace WelleRix.Modeller
     /// </summary>
     public class VideoAyarlari
     {
-        public string video_id;
         public string video_adi;
         public List<AudioOnlyStreamInfo> sesler;
     }

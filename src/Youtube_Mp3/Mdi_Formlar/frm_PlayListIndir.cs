@@ -84,7 +84,6 @@ namespace Youtube_Mp3.Mdi_Formlar
                 var akislar = await new YoutubeClient().Videos.Streams.GetManifestAsync(video.Id);
                 new IndirmeIslemleri().muzik_indir(new VideoAyarlari
                 {
-                    video_id = video.Id,
                     video_adi = video.Title,
                     sesler = akislar.GetAudioOnlyStreams().OrderBy(s => s.Bitrate).ToList()
                 }, menu_adi);
